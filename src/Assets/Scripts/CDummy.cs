@@ -18,7 +18,7 @@ public class CDummy : MonoBehaviour
 	
 	public void ColorRed()
 	{
-		GetComponent<Renderer>().material.SetColor("_Color", Color.green);
+		GetComponent<Renderer>().material.SetColor("_Color", Color.red);
 		_bIsGray = false;
 		_bIsGreen = false;
 	}

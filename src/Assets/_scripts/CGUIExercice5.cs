@@ -466,7 +466,7 @@ public class CGUIExercice5 : MonoBehaviour
                     {
                         if (GUI.Button(_rHelpers[28], string.Empty, "button_continuer"))
                         {
-			                _guiManager.RegisterQuestion(5, 1, ref _strQuestion2);
+			                _guiManager.RegisterQuestion(5, 1, ref _strQuestion1);
                             string strAnswer = _strAnswer;
                             _guiManager.RegisterAnswer(5, 1, ref strAnswer);
                             _guiManager.ResetFocus();
@@ -482,7 +482,7 @@ public class CGUIExercice5 : MonoBehaviour
                     {
                         if (GUI.Button(_rHelpers[12], string.Empty, "button_recommencer"))
                         {
-			                _guiManager.RegisterQuestion(5, 1, ref _strQuestion2);
+			                _guiManager.RegisterQuestion(5, 1, ref _strQuestion1);
                             string strAnswer = _strAnswer;
                             _guiManager.RegisterAnswer(5, 1, ref strAnswer);
                             m_txt2Character = m_txt2CharacterQuestion;
@@ -534,7 +534,7 @@ public class CGUIExercice5 : MonoBehaviour
                     {
                         if (GUI.Button(_rHelpers[28], string.Empty, "button_continuer"))
                         {
-			                _guiManager.RegisterQuestion(5, 2, ref _strQuestion1);
+			                _guiManager.RegisterQuestion(5, 2, ref _strQuestion2);
                             string strAnswer = _strAnswer;
                             _guiManager.RegisterAnswer(5, 2, ref strAnswer);
                             _guiManager.ResetFocus();
@@ -548,7 +548,7 @@ public class CGUIExercice5 : MonoBehaviour
                     {
                         if (GUI.Button(_rHelpers[12], string.Empty, "button_recommencer"))
                         {
-			                _guiManager.RegisterQuestion(5, 2, ref _strQuestion1);
+			                _guiManager.RegisterQuestion(5, 2, ref _strQuestion2);
                             string strAnswer = _strAnswer;
                             _guiManager.RegisterAnswer(5, 2, ref strAnswer);
                             _guiManager.ResetFocus();
