@@ -150,6 +150,11 @@ public class JobTests
 		Assert.Contains("Règles de sécurité", game.Screen());
 		game.Do("click Règle de Sécurité");
 		Assert.DoesNotContain("Règles de sécurité", game.Screen());
+		string strScreenshot = game.Screen().Split('\n').First(a_strLine => a_strLine.StartsWith("DrawTexture"));
+		game.Do("click Camera");
+		Assert.DoesNotContain(strScreenshot, game.Screen());
+		game.Do("click Camera");
+		Assert.Contains(strScreenshot, game.Screen());
 		game.Do("click 1545 1040", "type 65", "click button_valider", "click 1545 1030", "type " + a_strSeatsJustification, "click button_valider");
 		Assert.Contains("BRAVO !", game.Screen());
 		game.Do("click button_continuer", "click 1545 1040", "type 11", "click button_valider", "click 1545 1030", "type 11 : 1 = 11", "click button_valider");

@@ -10,6 +10,7 @@ namespace UnityEngine
 	public static class EngineLoop
 	{
 		internal static bool s_bInPass;
+		private static Vector2 s_v2Mouse;
 
 		// what the last Repaint pass drew
 		public static IReadOnlyList<DrawnControl> Drawn { get { return GUI.s_drawn; } }
@@ -24,8 +25,6 @@ namespace UnityEngine
 			});
 			Send(new Event { type = EventType.Repaint, mousePosition = s_v2Mouse });
 		}
-
-		private static Vector2 s_v2Mouse;
 
 		public static void Send(Event a_event)
 		{

@@ -144,8 +144,13 @@ namespace UnityEngine
 			return Event.current.type == a_type && a_rect.Contains(Event.current.mousePosition);
 		}
 
-		public static void DrawTexture(Rect a_rect, Texture a_texture) { }
-		public static void DrawTexture(Rect a_rect, Texture a_texture, ScaleMode a_scaleMode) { }
+		public static void DrawTexture(Rect a_rect, Texture a_texture) { DrawTexture(a_rect, a_texture, ScaleMode.StretchToFill); }
+
+		public static void DrawTexture(Rect a_rect, Texture a_texture, ScaleMode a_scaleMode)
+		{
+			if (a_texture != null)
+				Record("DrawTexture", null, string.Empty, a_rect);
+		}
 
 		public static void Label(Rect a_rect, string a_strText) { Record("Label", "label", a_strText, a_rect); }
 		public static void Label(Rect a_rect, string a_strText, GUIStyle a_style) { Record("Label", a_style, a_strText, a_rect); }
