@@ -14,7 +14,6 @@ public class CPlayer
 	public static readonly string[] Scenes = { "Exercice1", "Exercice2", "Exercice3", "Exercice4", "Exercice5", "Exercice6", "Conclusion" };
 
 	private readonly TextWriter _output;
-	private Vector2 _v2Mouse;
 
 	public static int Main(string[] a_args)
 	{
@@ -127,7 +126,7 @@ public class CPlayer
 				break;
 			case "type":
 				foreach (char cCharacter in strArgument)
-					EngineLoop.Send(new Event { type = EventType.KeyDown, character = cCharacter, mousePosition = _v2Mouse });
+					EngineLoop.Send(new Event { type = EventType.KeyDown, character = cCharacter });
 				break;
 			case "drag":
 				string[] ends = strArgument.Split(" -> ");
@@ -170,6 +169,7 @@ public class CPlayer
 	// "X Y", or the centre of the control drawn last whose text (without its rich text tags) or style name is a_strTarget
 	private Vector2? Point(string a_strTarget)
 	{
+		a_strTarget = a_strTarget.Trim();
 		string[] coordinates = a_strTarget.Split(' ');
 		if (coordinates.Length == 2 && float.TryParse(coordinates[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float fX)
 			&& float.TryParse(coordinates[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float fY))
@@ -177,16 +177,15 @@ public class CPlayer
 		for (int i = EngineLoop.Drawn.Count - 1; i >= 0; i--)
 		{
 			DrawnControl control = EngineLoop.Drawn[i];
-			if (Regex.Replace(control.Text, "<[^>]*>", string.Empty).Trim() == a_strTarget.Trim() || control.Style == a_strTarget.Trim())
+			if (Regex.Replace(control.Text, "<[^>]*>", string.Empty).Trim() == a_strTarget || control.Style == a_strTarget)
 				return control.Rect.center;
 		}
 		_output.WriteLine("no control: " + a_strTarget);
 		return null;
 	}
 
-	private void Mouse(EventType a_type, Vector2 a_v2Position)
+	private static void Mouse(EventType a_type, Vector2 a_v2Position)
 	{
-		_v2Mouse = a_v2Position;
 		EngineLoop.Send(new Event { type = a_type, mousePosition = a_v2Position });
 	}
 

@@ -26,8 +26,11 @@ namespace UnityEngine
 			Send(new Event { type = EventType.Repaint, mousePosition = s_v2Mouse });
 		}
 
+		// a key event happens where the mouse last was
 		public static void Send(Event a_event)
 		{
+			if (a_event.type == EventType.KeyDown)
+				a_event.mousePosition = s_v2Mouse;
 			s_v2Mouse = a_event.mousePosition;
 			Pass(() =>
 			{

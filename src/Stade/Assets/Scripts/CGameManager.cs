@@ -61,8 +61,9 @@ public class CGameManager : MonoBehaviour
 					int iLength = strRest.Length;
 					while(iLength > 1 && graphics.MeasureString(strRest.Substring(0, iLength), font).Width > graphics.PageSize.Width - 100)
 						iLength--;
-					if(iLength < strRest.Length && strRest.LastIndexOf(' ', iLength) > 0)
-						iLength = strRest.LastIndexOf(' ', iLength);
+					int iSpace = iLength < strRest.Length ? strRest.LastIndexOf(' ', iLength) : -1;
+					if(iSpace > 0)
+						iLength = iSpace;
 					DrawLine(strRest.Substring(0, iLength), font);
 					strRest = strRest.Substring(iLength).TrimStart();
 				}
