@@ -97,10 +97,15 @@ public class JobTests
 		Assert.Contains("La zone 1 a été sélectionnée.\\nJustifier ce choix :", game.Screen());
 		game.Do("click " + Hint, "type Elle est grande", "click button_valider");
 		Assert.Contains("Eh non...", game.Screen());
+		// every wrong zone, some twice, before the right one
+		foreach (string strZone in new[] { "3", "4", "1", "3" })
+			game.Do("click button_recommencer", "click Zone " + strZone, "click button_valider", "click " + Hint, "type Elle est grande", "click button_valider");
 		game.Do("click button_recommencer", "click Zone 2", "click button_valider", "click " + Hint, "type Seul espace libre assez grand", "click button_valider");
 		Assert.Contains("BRAVO !", game.Screen());
 		Assert.Contains("scene: Exercice4", game.Do("click button_continuer"));
-		Assert.Equal("Seul espace libre assez grand", CGame.GUIManager.GetAnswer(3, 1, 4));
+		string[] answers = new string[20];
+		CGame.GUIManager.GetAnswers(ref answers);
+		Assert.Equal("Seul espace libre assez grand", answers[0]);
 		Assert.Contains("zone la plus appropriée", CGame.GUIManager.GetQuestion(3, 1));
 	}
 
@@ -180,6 +185,7 @@ public class JobTests
 		game.Do("click button_continuer");
 		Assert.Equal("50|Tous voient la ligne de touche", CGame.GUIManager.GetAnswer(6, 1, 1));
 		Assert.Contains("Question 13/14", game.Screen());
+		game.Do("click 1820 215", "click button_valider", "click " + Hint, "type Trop raide", "click button_effacer");
 		game.Do("click 1820 287", "click button_valider", "click " + Hint, "type Règles de sécurité", "click button_valider");
 		Assert.Contains("scene: Conclusion", game.Do("click button_continuer"));
 		Assert.Equal("45|Règles de sécurité", CGame.GUIManager.GetAnswer(6, 2, 1));

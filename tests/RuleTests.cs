@@ -111,5 +111,6 @@ public class RuleTests
 		string strSaved = (string)capture.GetType().GetField("_strAllAnswers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(capture);
 		Assert.Contains("Réponse 0 : 30", strSaved);
 		Assert.Contains("Réponse 1 : 60", strSaved);
+		Assert.DoesNotContain("empty", strSaved);
 	}
 }

@@ -48,6 +48,9 @@ public class CTextCaptureManager
     public void RegisterAnswer( int a_iExercise,  int a_iToQuestion, ref string a_rstrAnswer )
     {
         int numberOfAnswers = GetNumberOfAnswers( a_iExercise, a_iToQuestion );
+        // plus de place : la dernière réponse remplace le dernier essai
+        if (numberOfAnswers == _iMaxTrialAnswerPerQuestion)
+            numberOfAnswers--;
         _strAnswers[a_iExercise, a_iToQuestion, numberOfAnswers] = a_rstrAnswer;
     }
 
@@ -87,6 +90,7 @@ public class CTextCaptureManager
                 {
                     if (_strAnswers[exercise, question, answerTrial] == null ||
                         _strAnswers[exercise, question, answerTrial] == string.Empty ||
+                        _strAnswers[exercise, question, answerTrial] == "empty" ||
                         _strAnswers[exercise, question, answerTrial] == "<i>Entrer ici la justification</i>")
                         continue;
                     string strToAdd = "        Réponse " + answerTrial +" : " + _strAnswers[exercise,question,answerTrial] + "\n";

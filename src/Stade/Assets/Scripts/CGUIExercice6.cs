@@ -452,6 +452,7 @@ public class CGUIExercice6 : MonoBehaviour
 								if (GUI.Button(_rHelpers[31],string.Empty, "button_effacer"))
 								{
 									_bGotExplained = false; 
+									_bGotAnswered = false;
 									_strAnswer2 = _strAnswerNonEdited; 
 									_fDegrees = _fVisibilityThreshold+0.5f;
 									_guiManager.ResetFocus();
