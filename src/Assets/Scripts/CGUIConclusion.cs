@@ -204,7 +204,7 @@ public class CGUIConclusion : MonoBehaviour
 		GUI.BeginGroup(_rHelpers[2]);
 		GUI.Label(_rHelpers[6], _strTitle, "title_middle");
 		GUI.Label(_rHelpers[7], "Progression", "top_button");
-		GUI.SelectionGrid(_rHelpers[8], _iCurrentProgressionLevel, _progressionDots, 7, "flat");
+		GUI.SelectionGrid(_rHelpers[8], _iCurrentProgressionLevel, _progressionDots, _progressionDots.Length, "flat");
 		GUI.EndGroup();
 
 		GUIStyle style = new GUIStyle();

@@ -221,7 +221,7 @@ public class CGUIExercice2 : MonoBehaviour {
 		GUI.BeginGroup(_rHelpers[2]);
 		GUI.Label(_rHelpers[6], _strTitle, "title_middle");
 		GUI.Label(_rHelpers[7], "Progression", "top_button");
-		GUI.SelectionGrid(_rHelpers[8], _iCurrentProgressionLevel, _progressionDots, 7, "flat");
+		GUI.SelectionGrid(_rHelpers[8], _iCurrentProgressionLevel, _progressionDots, _progressionDots.Length, "flat");
 		GUI.EndGroup();
 		
 		GUI.DrawTexture(_rHelpers[9], m_txt2GreenHorizontal, ScaleMode.StretchToFill);
@@ -290,7 +290,6 @@ public class CGUIExercice2 : MonoBehaviour {
 						// All back to normal.
 						m_txt2Character      = m_txt2CharacterQuestion;
 						_bGotAnswered = false;
-						// New implementation.
 						if (_eCategoryStickerSelectionValidation == StickerSelectionValidation.LessSelected ||
 							_eCategoryStickerSelectionValidation == StickerSelectionValidation.Incorrect) {
 							_stickersManager.UnMarkInCorrectCategoryStickers();

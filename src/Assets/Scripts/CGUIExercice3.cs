@@ -298,7 +298,7 @@ public class CGUIExercice3 : MonoBehaviour
         // Progression label
         GUI.Label(_rHelpers[7], "Progression", "top_button");
         // Progression
-        GUI.SelectionGrid(_rHelpers[8], _iCurrentProgressionLevel, _progressionDots, 7, "flat");
+        GUI.SelectionGrid(_rHelpers[8], _iCurrentProgressionLevel, _progressionDots, _progressionDots.Length, "flat");
 
         // End of top buttons group
         GUI.EndGroup();

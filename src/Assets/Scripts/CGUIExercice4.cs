@@ -265,7 +265,7 @@ public class CGUIExercice4 : MonoBehaviour {
 			GUI.SelectionGrid(_rHelpers[8],
 				_iCurrentProgressionLevel,
 				_progressionDots,
-				7,"flat");
+				_progressionDots.Length,"flat");
 		GUI.EndGroup();
 			
 		GUI.DrawTexture(_rHelpers[9], m_txt2GreenHorizontal);

@@ -343,7 +343,7 @@ public class CGUIExercice6 : MonoBehaviour
 		
 			//top right icons
 			GUI.Label(_rHelpers[7],"progression","top_button");
-			GUI.SelectionGrid(_rHelpers[8], _iCurrentProgressionLevel, _progressionDots, 7, "flat");
+			GUI.SelectionGrid(_rHelpers[8], _iCurrentProgressionLevel, _progressionDots, _progressionDots.Length, "flat");
 		
 		
 		GUI.EndGroup();
