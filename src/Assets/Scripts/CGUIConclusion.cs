@@ -37,7 +37,7 @@ public class CGUIConclusion : MonoBehaviour
 
 	string				_strAnswer =				string.Empty;
 
-	string                  _strQuestion12=         ("Quelles sont les contraintes que nous avons pu résoudre ? \nSélectionner les propositions en cliquant dessus...");
+	string                  _strQuestion12=         "Quelles sont les contraintes que nous avons pu résoudre ? \nSélectionner les propositions en cliquant dessus...";
 
 	string[]			_strPostIts =				new string[13];
 
@@ -315,33 +315,33 @@ public class CGUIConclusion : MonoBehaviour
 		string[] pAnswers=new string[20];
 		_guiManager.GetAnswers(ref pAnswers);
 
-		string		strQuestion6 =						("6. Quelle est la zone la plus adaptée à la construction d'une tribune ?");
-		string      strAnswer6=    ("La zone 2");
+		string		strQuestion6 =						"6. Quelle est la zone la plus adaptée à la construction d'une tribune ?";
+		string      strAnswer6=    "La zone 2";
 		string		strHelper6 =					pAnswers[0];
 
-		string		strQuestion7 =						("7. Quelle est la longueur (en m) de la tribune ?");
-		string      strAnswer7=                     ("60");
-		string      strQuestion7b=                	("Quelle est la largeur (en m) de la tribune ?");
-		string      strAnswer7b=    ("16");
+		string		strQuestion7 =						"7. Quelle est la longueur (en m) de la tribune ?";
+		string      strAnswer7=                     "60";
+		string      strQuestion7b=                	"Quelle est la largeur (en m) de la tribune ?";
+		string      strAnswer7b=    "16";
 		string		strHelper7 =					pAnswers[1];
 
-		string		strQuestion8 =						("8. Quelle est la longueur réelle (en m) de la tribune ?");
-		string      strAnswer8 =                	("60");
-		string      strQuestion8b=                 	("Quelle est la largeur réelle (en m) de la tribune ?");
-		string      strAnswer8b =               ("11");
+		string		strQuestion8 =						"8. Quelle est la longueur réelle (en m) de la tribune ?";
+		string      strAnswer8 =                	"60";
+		string      strQuestion8b=                 	"Quelle est la largeur réelle (en m) de la tribune ?";
+		string      strAnswer8b =               "11";
 		string		strHelper8 =					pAnswers[2];
 
-		string		strQuestion9 =						("9. Combien de spectateurs une rangée peut-elle accueillir au maximum ?");
-		string      strAnswer9 =                 ("65");
+		string		strQuestion9 =						"9. Combien de spectateurs une rangée peut-elle accueillir au maximum ?";
+		string      strAnswer9 =                 "65";
 		string		strHelper9 =					pAnswers[3];
 
 
-		string		strQuestion10 =						("10. Combien y'a-t-il de rangées au maximum ?");
-		string       strAnswer10 =                  ("11");
+		string		strQuestion10 =						"10. Combien y'a-t-il de rangées au maximum ?";
+		string       strAnswer10 =                  "11";
 		string		strHelper10 =					pAnswers[4];
 
-		string		strQuestion11 =						("11. La tribune peut accueillir plus de 700 spectateurs. VRAI ou FAUX ?");
-		string      strAnswer11 =                   ("VRAI");
+		string		strQuestion11 =						"11. La tribune peut accueillir plus de 700 spectateurs. VRAI ou FAUX ?";
+		string      strAnswer11 =                   "VRAI";
 		string		strHelper11 =					pAnswers[5];
 
 		GUI.Label(_rHelpers[37], "Récapitulatif", "flat");

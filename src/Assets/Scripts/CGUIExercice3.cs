@@ -120,11 +120,11 @@ public class CGUIExercice3 : MonoBehaviour
 
         // Find the global space for the plane image while not overlapping panel and progress bar
         float fUsefullHeight = _iHeight - _rHelpers[0].height - _rHelpers[9].height;
-        float fCalculatedWidth = (1.9387f) * fUsefullHeight;
+        float fCalculatedWidth = 1.9387f * fUsefullHeight;
         _rHelpers[14] = new Rect(_iWidth + 250.0f - fCalculatedWidth, _rHelpers[0].yMax, fCalculatedWidth, fUsefullHeight);
         // Center rect
         _rHelpers[15] = new Rect(0, 0, 0.51789f * _rHelpers[14].width, 0.53877f * _rHelpers[14].height);
-        _rHelpers[15].center = _rHelpers[14].center + (new Vector2(100.0f, -20.0f));
+        _rHelpers[15].center = _rHelpers[14].center + new Vector2(100.0f, -20.0f);
 
         // Intro rect
         _rHelpers[16] = new Rect(0, 0, _iWidth, _iHeight);
@@ -364,8 +364,7 @@ public class CGUIExercice3 : MonoBehaviour
                         {
                             // Store Question and Answer
                             _guiManager.RegisterQuestion(3, 1, ref _strQuestion1);
-                            string strAnswer = _strAnswer;
-                            _guiManager.RegisterAnswer(3, 1, ref strAnswer);
+                            _guiManager.RegisterAnswer(3, 1, ref _strAnswer);
 
                             // Exercice 4
                             _gameManager.LoadLevel("Exercice4");
@@ -379,9 +378,8 @@ public class CGUIExercice3 : MonoBehaviour
                         {
                             // Store Question and Answer
                             _guiManager.RegisterQuestion(3, 1, ref _strQuestion1);
-                            string strAnswer = _strAnswer;
                             if (_strAnswer != _strAnswerNonEdited)
-                                _guiManager.RegisterAnswer(3, 1, ref strAnswer);
+                                _guiManager.RegisterAnswer(3, 1, ref _strAnswer);
 
                             // Story character
                             m_txt2Character = m_txt2CharacterQuestion;
@@ -402,9 +400,8 @@ public class CGUIExercice3 : MonoBehaviour
                         {
                             // Store Question and Answer
                             _guiManager.RegisterQuestion(3, 1, ref _strQuestion1);
-                            string strAnswer = _strAnswer;
                             if (_strAnswer != _strAnswerNonEdited)
-                                _guiManager.RegisterAnswer(3, 1, ref strAnswer);
+                                _guiManager.RegisterAnswer(3, 1, ref _strAnswer);
 
                             // Story character
                             m_txt2Character = m_txt2CharacterQuestion;

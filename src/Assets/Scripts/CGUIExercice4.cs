@@ -338,8 +338,7 @@ public class CGUIExercice4 : MonoBehaviour {
 								if (iAnswerWidth == 60 && iAnswerHeight == 16) {
 									if (GUI.Button(_rHelpers[17], string.Empty, "button_continuer")) {
 										_guiManager.RegisterQuestion(4, 1, ref _strQuestion1);
-										string strAnswer = _strAnswer;
-										_guiManager.RegisterAnswer(4, 1, ref strAnswer);
+										_guiManager.RegisterAnswer(4, 1, ref _strAnswer);
 										
 										iAnswerWidth = 0;
 										iAnswerHeight = 0;
@@ -360,8 +359,7 @@ public class CGUIExercice4 : MonoBehaviour {
 									if (GUI.Button(_rHelpers[12], string.Empty, "button_recommencer")) {
 										
 										_guiManager.RegisterQuestion(4, 1, ref _strQuestion1);
-										string strAnswer = _strAnswer;
-										_guiManager.RegisterAnswer(4, 1, ref strAnswer);
+										_guiManager.RegisterAnswer(4, 1, ref _strAnswer);
 										
 										m_txt2Character = m_txt2CharacterQuestion;
 										_bGotAnswered = false;
@@ -381,8 +379,7 @@ public class CGUIExercice4 : MonoBehaviour {
 									if (GUI.Button(_rHelpers[17], string.Empty, "button_continuer"))
 									{
 										_guiManager.RegisterQuestion(4, 2, ref _strQuestion2);
-										string strAnswer2 = _strAnswer2;
-										_guiManager.RegisterAnswer(4, 2, ref strAnswer2);
+										_guiManager.RegisterAnswer(4, 2, ref _strAnswer2);
 										
 										_bShowQuestion2 = false;
 										_bShowConstructionRulesButton = true;
@@ -393,8 +390,7 @@ public class CGUIExercice4 : MonoBehaviour {
 									if (GUI.Button(_rHelpers[12], string.Empty, "button_recommencer")) {
 
 										_guiManager.RegisterQuestion(4, 2, ref _strQuestion2);
-										string strAnswer2 = _strAnswer2;
-										_guiManager.RegisterAnswer(4, 2, ref strAnswer2);
+										_guiManager.RegisterAnswer(4, 2, ref _strAnswer2);
 										
 										m_txt2Character = m_txt2CharacterQuestion;
 										_bGotAnswered = false;

@@ -467,8 +467,7 @@ public class CGUIExercice5 : MonoBehaviour
                         if (GUI.Button(_rHelpers[28], string.Empty, "button_continuer"))
                         {
 			                _guiManager.RegisterQuestion(5, 1, ref _strQuestion1);
-                            string strAnswer = _strAnswer;
-                            _guiManager.RegisterAnswer(5, 1, ref strAnswer);
+                            _guiManager.RegisterAnswer(5, 1, ref _strAnswer);
                             _guiManager.ResetFocus();
                             _bGotAnswered       = false;
                             _bGotExplained      = false;
@@ -483,8 +482,7 @@ public class CGUIExercice5 : MonoBehaviour
                         if (GUI.Button(_rHelpers[12], string.Empty, "button_recommencer"))
                         {
 			                _guiManager.RegisterQuestion(5, 1, ref _strQuestion1);
-                            string strAnswer = _strAnswer;
-                            _guiManager.RegisterAnswer(5, 1, ref strAnswer);
+                            _guiManager.RegisterAnswer(5, 1, ref _strAnswer);
                             m_txt2Character = m_txt2CharacterQuestion;
                             _bGotAnswered   = false;
                             _bGotExplained  = false;
@@ -535,8 +533,7 @@ public class CGUIExercice5 : MonoBehaviour
                         if (GUI.Button(_rHelpers[28], string.Empty, "button_continuer"))
                         {
 			                _guiManager.RegisterQuestion(5, 2, ref _strQuestion2);
-                            string strAnswer = _strAnswer;
-                            _guiManager.RegisterAnswer(5, 2, ref strAnswer);
+                            _guiManager.RegisterAnswer(5, 2, ref _strAnswer);
                             _guiManager.ResetFocus();
                             _bGotAnswered   = false;
                             _bGotExplained  = false;
@@ -549,8 +546,7 @@ public class CGUIExercice5 : MonoBehaviour
                         if (GUI.Button(_rHelpers[12], string.Empty, "button_recommencer"))
                         {
 			                _guiManager.RegisterQuestion(5, 2, ref _strQuestion2);
-                            string strAnswer = _strAnswer;
-                            _guiManager.RegisterAnswer(5, 2, ref strAnswer);
+                            _guiManager.RegisterAnswer(5, 2, ref _strAnswer);
                             _guiManager.ResetFocus();
                             m_txt2Character = m_txt2CharacterQuestion;
                             _bGotAnswered       = false;
@@ -605,8 +601,7 @@ public class CGUIExercice5 : MonoBehaviour
                             if (GUI.Button(_rHelpers[28], string.Empty, "button_continuer"))
                             {
 								_guiManager.RegisterQuestion(5, 3, ref _strQuestion3);
-								string strAnswer = _strAnswer;
-								_guiManager.RegisterAnswer(5, 3, ref strAnswer);
+								_guiManager.RegisterAnswer(5, 3, ref _strAnswer);
                                 _bIsLoadingNextScene = true;
                                 _gameManager.LoadLevel("Conclusion");
                             }
@@ -617,8 +612,7 @@ public class CGUIExercice5 : MonoBehaviour
                         if (GUI.Button(_rHelpers[12], string.Empty, "button_recommencer"))
                         {
                             _guiManager.RegisterQuestion(5, 3, ref _strQuestion3);
-							string strAnswer = _strAnswer;
-							_guiManager.RegisterAnswer(5, 3, ref strAnswer);
+							_guiManager.RegisterAnswer(5, 3, ref _strAnswer);
                             m_txt2Character  = m_txt2CharacterQuestion;
                             _bGotAnswered   = false;
                             _bGotExplained  = false;

@@ -172,7 +172,7 @@ public class CGUIExercice6 : MonoBehaviour
 		
 		
 		//make sure the current camera is enabled
-		_cameras[_iActiveCamera].GetComponent<Camera>().enabled = true;
+		_cameras[_iActiveCamera].enabled = true;
 	
 	}
 	
@@ -495,8 +495,8 @@ public class CGUIExercice6 : MonoBehaviour
 		//handle camera views
 		if(_iActiveCamera != _iLastActiveCamera)
 			{
-				_cameras[_iActiveCamera].GetComponent<Camera>().enabled = true;
-				_cameras[_iLastActiveCamera].GetComponent<Camera>().enabled = false;
+				_cameras[_iActiveCamera].enabled = true;
+				_cameras[_iLastActiveCamera].enabled = false;
 
 			_iLastActiveCamera = _iActiveCamera;
 			}
