@@ -27,7 +27,7 @@ public class CGUIExercice4 : MonoBehaviour {
 	
 	bool _bShowStart, _bShowQuestion2, _bGotAnswered, _bGotExplained;
 	int _iCurrentProgressionLevel = 4;
-	int _iWidth, _iHeight, _iHalfHeight, iAnswerWidth, iAnswerHeight;
+	int _iWidth, _iHeight, _iHalfHeight, _iAnswerLength, _iAnswerWidth;
 	bool _bShowConstructionRulesButton, _bShowConstructionRules;
 	bool _bShowIntro = true;
 	int _iScreenLayer = 1;
@@ -41,7 +41,7 @@ public class CGUIExercice4 : MonoBehaviour {
 		  _strAnswer2 = "<i>Entrer ici la justification</i>",
 		  _strAnswerNonEdited = "<i>Entrer ici la justification</i>",
 		  _strStyleAnswer = "answer",
-		 _strAnswerWidth = string.Empty, _strAnswerHeight = string.Empty,
+		 _strAnswerLength = string.Empty, _strAnswerWidth = string.Empty,
 		_strTitle = "Modernisation d'un stade";
 			   
 	void Start() {
@@ -151,13 +151,13 @@ public class CGUIExercice4 : MonoBehaviour {
 					if (!_bGotAnswered) {
 						
 						GUI.BeginGroup(_rHelpers[33], "La longueur est de                m\n\n\nLa largeur est de                   m", "feedback_container");
-							_strAnswerWidth = GUI.TextField(_rHelpers[29], _strAnswerWidth, "answer_edited");
-							_strAnswerHeight = GUI.TextField(_rHelpers[30], _strAnswerHeight, "answer_edited");
+							_strAnswerLength = GUI.TextField(_rHelpers[29], _strAnswerLength, "answer_edited");
+							_strAnswerWidth = GUI.TextField(_rHelpers[30], _strAnswerWidth, "answer_edited");
 						GUI.EndGroup();
 						
 					} else if (!_bGotExplained) {
 						
-						GUI.BeginGroup(_rHelpers[11], "Réponse indiquée :\n" + "une longueur de " + _strAnswerWidth + " m.\n" + "une largeur de " + _strAnswerHeight + " m.\n\n" + "Justifier ce choix :", "feedback_container");
+						GUI.BeginGroup(_rHelpers[11], "Réponse indiquée :\n" + "une longueur de " + _strAnswerLength + " m.\n" + "une largeur de " + _strAnswerWidth + " m.\n\n" + "Justifier ce choix :", "feedback_container");
 							GUI.SetNextControlName(_strAnswerNonEdited);
 							_strAnswer = GUI.TextField(_rHelpers[21], _strAnswer, _strStyleAnswer);
 							_guiManager.ClearAnswerIfFocused(ref _strAnswer, _strAnswerNonEdited, ref _strStyleAnswer);
@@ -167,10 +167,10 @@ public class CGUIExercice4 : MonoBehaviour {
 						
 						GUI.BeginGroup(_rHelpers[11], string.Empty, "feedback_container");
 						
-						int.TryParse(_strAnswerWidth, out iAnswerWidth);
-						int.TryParse(_strAnswerHeight, out iAnswerHeight);
+						int.TryParse(_strAnswerLength, out _iAnswerLength);
+						int.TryParse(_strAnswerWidth, out _iAnswerWidth);
 						
-						if (iAnswerWidth == 60 && iAnswerHeight == 16) {
+						if (_iAnswerLength == 60 && _iAnswerWidth == 16) {
 							m_txt2Character = m_txt2CharacterPositive;
 							GUI.Label(_rHelpers[24], "BRAVO !", "good_answer");
 							GUI.Label(_rHelpers[25], "D'après l'échelle sur le plan, 1 cm représente 200 cm, soit 2 m dans la réalité.\n" 
@@ -220,13 +220,13 @@ public class CGUIExercice4 : MonoBehaviour {
 					if (!_bGotAnswered) {
 						
 						GUI.BeginGroup(_rHelpers[33], "La longueur est de                m\n\n\nLa largeur est de                   m", "feedback_container");
-							_strAnswerWidth = GUI.TextField(_rHelpers[29], _strAnswerWidth, "answer_edited");
-							_strAnswerHeight = GUI.TextField(_rHelpers[30], _strAnswerHeight, "answer_edited");
+							_strAnswerLength = GUI.TextField(_rHelpers[29], _strAnswerLength, "answer_edited");
+							_strAnswerWidth = GUI.TextField(_rHelpers[30], _strAnswerWidth, "answer_edited");
 						GUI.EndGroup();
 						
 					} else if (!_bGotExplained) {
 						
-						GUI.BeginGroup(_rHelpers[11], "Réponse indiquée :\n" + "une longueur de " + _strAnswerWidth + " m.\n" + "une largeur de " + _strAnswerHeight + " m.\n\n" + "Justifier ce choix :", "feedback_container");
+						GUI.BeginGroup(_rHelpers[11], "Réponse indiquée :\n" + "une longueur de " + _strAnswerLength + " m.\n" + "une largeur de " + _strAnswerWidth + " m.\n\n" + "Justifier ce choix :", "feedback_container");
 							GUI.SetNextControlName(_strAnswerNonEdited);
 							_strAnswer2 = GUI.TextField(_rHelpers[21], _strAnswer2, _strStyleAnswer);
 							_guiManager.ClearAnswerIfFocused(ref _strAnswer2, _strAnswerNonEdited, ref _strStyleAnswer);
@@ -236,10 +236,10 @@ public class CGUIExercice4 : MonoBehaviour {
 
 						GUI.BeginGroup(_rHelpers[11], string.Empty, "feedback_container");
 						
-						int.TryParse(_strAnswerWidth, out iAnswerWidth);
-						int.TryParse(_strAnswerHeight, out iAnswerHeight);
+						int.TryParse(_strAnswerLength, out _iAnswerLength);
+						int.TryParse(_strAnswerWidth, out _iAnswerWidth);
 						
-						if (iAnswerWidth == 60 && iAnswerHeight == 11) {
+						if (_iAnswerLength == 60 && _iAnswerWidth == 11) {
 							m_txt2Character = m_txt2CharacterPositive;
 							GUI.Label(_rHelpers[24], "BRAVO !", "good_answer");
 							GUI.Label(_rHelpers[25], "La règle de construction imposant 5 mètres de distance entre la construction et la limite de propriété, la largeur de la zone est de 16 m - 5 m = 11 m",
@@ -301,7 +301,7 @@ public class CGUIExercice4 : MonoBehaviour {
 					
 					if (!_bGotAnswered) {
 						
-						if (_strAnswerWidth.Length > 0 && _strAnswerHeight.Length > 0) {
+						if (_strAnswerLength.Length > 0 && _strAnswerWidth.Length > 0) {
 							if (GUI.Button(_rHelpers[22], string.Empty, "button_valider")) {
 								_bGotAnswered = true;
 							}
@@ -335,13 +335,13 @@ public class CGUIExercice4 : MonoBehaviour {
 						
 					} else {
 							if (_bShowQuestion) {
-								if (iAnswerWidth == 60 && iAnswerHeight == 16) {
+								if (_iAnswerLength == 60 && _iAnswerWidth == 16) {
 									if (GUI.Button(_rHelpers[17], string.Empty, "button_continuer")) {
 										_guiManager.RegisterQuestion(4, 1, ref _strQuestion1);
 										_guiManager.RegisterAnswer(4, 1, ref _strAnswer);
 										
-										iAnswerWidth = 0;
-										iAnswerHeight = 0;
+										_iAnswerLength = 0;
+										_iAnswerWidth = 0;
 										
 										_bShowQuestion = false;
 										_bShowQuestion2 = true;
@@ -350,8 +350,8 @@ public class CGUIExercice4 : MonoBehaviour {
 										
 										_bGotAnswered = false;
 										_bGotExplained = false;
+										_strAnswerLength = string.Empty;
 										_strAnswerWidth = string.Empty;
-										_strAnswerHeight = string.Empty;
 										
 										_iScreenLayer++;
 									}
@@ -367,15 +367,15 @@ public class CGUIExercice4 : MonoBehaviour {
                                         
 										_strAnswer = _strAnswerNonEdited;
 										_guiManager.ResetFocus();
+										_strAnswerLength = string.Empty;
 										_strAnswerWidth = string.Empty;
-										_strAnswerHeight = string.Empty;
-										iAnswerWidth = 0;
-										iAnswerHeight = 0;
+										_iAnswerLength = 0;
+										_iAnswerWidth = 0;
 									}
 								}
 							}
 							if (_bShowQuestion2) {
-								if (iAnswerWidth == 60 && iAnswerHeight == 11) {
+								if (_iAnswerLength == 60 && _iAnswerWidth == 11) {
 									if (GUI.Button(_rHelpers[17], string.Empty, "button_continuer"))
 									{
 										_guiManager.RegisterQuestion(4, 2, ref _strQuestion2);
@@ -398,10 +398,10 @@ public class CGUIExercice4 : MonoBehaviour {
 
 										_strAnswer2 = _strAnswerNonEdited;
 										_guiManager.ResetFocus();
+										_strAnswerLength = string.Empty;
 										_strAnswerWidth = string.Empty;
-										_strAnswerHeight = string.Empty;
-										iAnswerWidth = 0;
-										iAnswerHeight = 0;
+										_iAnswerLength = 0;
+										_iAnswerWidth = 0;
 									}
 								}
 							}

@@ -61,8 +61,8 @@ public class CGUIExercice5 : MonoBehaviour
 
     private string _strAnswerSeats          = string.Empty;
     private string _strAnswerRows           = string.Empty;
-    private int iAnswerSeats                = 0;
-    private int iAnswerRows                 = 0;
+    private int _iAnswerSeats               = 0;
+    private int _iAnswerRows                = 0;
     private int _iAnswerCapacity            = -1;
 
     private string _strTitle = "Modernisation d'un stade";
@@ -233,9 +233,9 @@ public class CGUIExercice5 : MonoBehaviour
                     {
                         GUI.BeginGroup(_rHelpers[11], "", "feedback_container");
 
-                        int.TryParse(_strAnswerSeats, out iAnswerSeats);
+                        int.TryParse(_strAnswerSeats, out _iAnswerSeats);
 
-                        if (iAnswerSeats == 65)
+                        if (_iAnswerSeats == 65)
                         {
                             m_txt2Character = m_txt2CharacterPositive;
 
@@ -288,9 +288,9 @@ public class CGUIExercice5 : MonoBehaviour
                     {
                         GUI.BeginGroup(_rHelpers[11], "", "feedback_container");
 
-                        int.TryParse(_strAnswerRows, out iAnswerRows);
+                        int.TryParse(_strAnswerRows, out _iAnswerRows);
 
-                        if (iAnswerRows == 11)
+                        if (_iAnswerRows == 11)
                         {
                             m_txt2Character = m_txt2CharacterPositive;
 
@@ -462,7 +462,7 @@ public class CGUIExercice5 : MonoBehaviour
                             }
                         }
                     }
-                    else if (iAnswerSeats == 65)
+                    else if (_iAnswerSeats == 65)
                     {
                         if (GUI.Button(_rHelpers[28], string.Empty, "button_continuer"))
                         {
@@ -489,7 +489,7 @@ public class CGUIExercice5 : MonoBehaviour
                             _strAnswer      = _strAnswerNonEdited;
                             _guiManager.ResetFocus();
                             _strAnswerSeats = string.Empty;
-                            iAnswerSeats    = 0;
+                            _iAnswerSeats   = 0;
                         }
                     }
                 }
@@ -528,7 +528,7 @@ public class CGUIExercice5 : MonoBehaviour
                             }
                         }
                     }
-                    else if (iAnswerRows == 11)
+                    else if (_iAnswerRows == 11)
                     {
                         if (GUI.Button(_rHelpers[28], string.Empty, "button_continuer"))
                         {
@@ -554,7 +554,7 @@ public class CGUIExercice5 : MonoBehaviour
                             _strAnswer          = _strAnswerNonEdited;
                             _guiManager.ResetFocus();
                             _strAnswerRows      = string.Empty;
-                            iAnswerRows         = 0;
+                            _iAnswerRows        = 0;
                         }
                     }
                 }
