@@ -7,8 +7,8 @@ public class CBleacherRow : MonoBehaviour
 	public float m_fFactor = 10;			//	How many steps between rows
 	public bool m_bCanBeRed = true;			//	Last column is always green (exception for ! above)
 	private bool _bIsVisibilityBlocked = true;
-	private float fDegrees;
-	private float fPreviousDegrees;
+	private float _fDegrees;
+	private float _fPreviousDegrees;
 	private CGUIExercice6 _guiExercice6;
 	public CDummy[] _Dummies;
 
@@ -19,7 +19,7 @@ public class CBleacherRow : MonoBehaviour
         GetComponent<Renderer>().materials[1].SetTextureOffset("_MainTex", new Vector2(m_iRow * 0.14f, 0));
         _Dummies = GetComponentsInChildren<CDummy>(true);
 
-        fDegrees = _guiExercice6.GetInclinationDegrees();
+        _fDegrees = _guiExercice6.GetInclinationDegrees();
 		UpdateHeight();
 	}
 
@@ -50,14 +50,14 @@ public class CBleacherRow : MonoBehaviour
 		else if (_bIsVisibilityBlocked == true)
 		{
 			//	In Exercise 3 alert the user if the visibility threshold is passed
-			if (fDegrees > _guiExercice6._fVisibilityThreshold || (_guiExercice6.IsCameraChanged() == true && _Dummies[_Dummies.Length-1].IsGray() == true))
+			if (_fDegrees > _guiExercice6._fVisibilityThreshold || (_guiExercice6.IsCameraChanged() == true && _Dummies[_Dummies.Length-1].IsGray() == true))
 			{
 				for (int i = 0; i < _Dummies.Length; i++)
 					_Dummies[i].ColorGreen();
 				_bIsVisibilityBlocked = false;
 			}
 		}
-		else if (fDegrees <= _guiExercice6._fVisibilityThreshold ||	//	Do it only at the first frame
+		else if (_fDegrees <= _guiExercice6._fVisibilityThreshold ||	//	Do it only at the first frame
 			(_guiExercice6.IsCameraChanged() == true && _Dummies[_Dummies.Length-1].IsGray() == true))
 		{
 			for (int i = 0; i < _Dummies.Length; i++)
@@ -68,26 +68,26 @@ public class CBleacherRow : MonoBehaviour
 
 	private void UpdateHeight()
 	{
-		fDegrees = _guiExercice6.GetInclinationDegrees();
+		_fDegrees = _guiExercice6.GetInclinationDegrees();
 
 		//	change in degress between last to updates
-		float deltaDegress = fDegrees - fPreviousDegrees;
-		fPreviousDegrees = fDegrees;
+		float deltaDegrees = _fDegrees - _fPreviousDegrees;
+		_fPreviousDegrees = _fDegrees;
 		//	no need to make the changes if last two didn't make any change
-		if (deltaDegress == 0)
+		if (deltaDegrees == 0)
 		{
-			if (fDegrees == 0)
+			if (_fDegrees == 0)
 			{
 				//	Pseudo stabilizer to instantly bring it to the base 0 (zero) (rendering)
-				Vector3 v2Position = new Vector3(transform.position.x, 0, transform.position.z);
-				transform.position = v2Position;
+				Vector3 v3Position = new Vector3(transform.position.x, 0, transform.position.z);
+				transform.position = v3Position;
 			}
 			return ;
 		}
 
 		float deltaHeight;
 
-		deltaHeight = m_fFactor * m_iRow * m_fSeatDepth * Mathf.Tan(deltaDegress * Mathf.PI / 180.0f);
+		deltaHeight = m_fFactor * m_iRow * m_fSeatDepth * Mathf.Tan(deltaDegrees * Mathf.PI / 180.0f);
 
 		float newHeight = transform.position.y + deltaHeight;
 

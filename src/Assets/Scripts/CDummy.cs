@@ -11,8 +11,8 @@ public class CDummy : MonoBehaviour
 
 	void Start()
 	{
-		float f = Random.Range(0.04f, 0.4f);
-		_baseColor = new Color(f, f, f);
+		float fGray = Random.Range(0.04f, 0.4f);
+		_baseColor = new Color(fGray, fGray, fGray);
 		GetComponent<Renderer>().material.SetColor("_Color", Color.green);
 	}
 	

@@ -37,7 +37,7 @@ public class CGUIConclusion : MonoBehaviour
 
 	string				_strAnswer =				string.Empty;
 
-	string                  _strQuestion12=         "Quelles sont les contraintes que nous avons pu résoudre ? \nSélectionner les propositions en cliquant dessus...";
+	string                  _strQuestion14=         "Quelles sont les contraintes que nous avons pu résoudre ? \nSélectionner les propositions en cliquant dessus...";
 
 	string[]			_strPostIts =				new string[13];
 
@@ -91,9 +91,9 @@ public class CGUIConclusion : MonoBehaviour
 		_rHelpers[11] =							new Rect(_iWidth - 700, _iHeight - 500, 650, 400);
 		_rHelpers[12] =							new Rect(_rHelpers[9].width - 418, 0, 408, 91);
 
-		float		fHelper2 =					_iHeight - 305 - _rHelpers[9].height;
-		float		fHelper =					1.7f * fHelper2;
-		_rHelpers[13] =							new Rect((_iWidth - fHelper) / 2, 305, fHelper, fHelper2);
+		float		fHeight =					_iHeight - 305 - _rHelpers[9].height;
+		float		fWidth =					1.7f * fHeight;
+		_rHelpers[13] =							new Rect((_iWidth - fWidth) / 2, 305, fWidth, fHeight);
 
 		_rHelpers[14] =							new Rect(_iWidth*0.5f+90, 470, 324, 324);
 		_rHelpers[15] =							new Rect(-56 + _iWidth*0.5f, 352, 110, 110);
@@ -171,7 +171,7 @@ public class CGUIConclusion : MonoBehaviour
 			if (_iMenuLevel == 0)
 			{
 				strNumberQuestion =				" Question  14/14";
-				strTextQuestion =				_strQuestion12;
+				strTextQuestion =				_strQuestion14;
 
 				GUI.DrawTexture(_rHelpers[34], m_txt2CorkBoard, ScaleMode.StretchToFill);
 				GUI.BeginGroup(_rHelpers[34]);

@@ -106,8 +106,8 @@ public class CGUIExercice2 : MonoBehaviour {
 		_rHelpers[11] = new Rect(_iWidth - 700, _iHeight - 500f,          650f,          400f);
 		_rHelpers[12] = new Rect(_iWidth - 350, 0, 340f, 92f);
 		_rHelpers[5]  = new Rect(_rHelpers[9].width - 418, 0,            408f,    91f);   
-		float _fWith = 1.7f*(_iHeight - 305f-_rHelpers[9].height);
-		_rHelpers[13] = new Rect((_iWidth-_fWith)/2f,      305f,               _fWith,  _iHeight - 305f-_rHelpers[9].height);    
+		float _fWidth = 1.7f*(_iHeight - 305f-_rHelpers[9].height);
+		_rHelpers[13] = new Rect((_iWidth-_fWidth)/2f,      305f,               _fWidth,  _iHeight - 305f-_rHelpers[9].height);    
 		_rHelpers[14] = new Rect(_iWidth/2f-719, _iHeight/2f-719, 1438f, 1438f);
 		_rHelpers[15] = new Rect(_rHelpers[10].xMax+(_iWidth-_rHelpers[10].width)/2f-700f, _iHeight/2f-700f, 1400f, 1400f);
 		_rHelpers[18] = new Rect(_iWidth - 350, 0, 340f, 92f);
@@ -120,7 +120,7 @@ public class CGUIExercice2 : MonoBehaviour {
 		_rHelpers[29] = new Rect(_rHelpers[9].width - 288, 0.0f,          278f,     91f);
         _rHelpers[30] = new Rect(       0f,          0f,          400f,          400f);
         _rHelpers[31] = new Rect(       0f,          0f,          _iWidth, _iHeight);
-        _rHelpers[32] = new Rect((_iWidth -_fWith)/2f,305f,  _fWith*0.8f, (_iHeight - 305f-_rHelpers[9].height)*0.8f);
+        _rHelpers[32] = new Rect((_iWidth -_fWidth)/2f,305f,  _fWidth*0.8f, (_iHeight - 305f-_rHelpers[9].height)*0.8f);
         _rHelpers[33] = new Rect(     500,_iHeight - 350,         1600f,          120f); // Description interactive tache.
         _rHelpers[34] = new Rect(_rHelpers[10].xMax + (_iWidth - _rHelpers[10].width) / 2f - 710f, // Description interactive page.
                                   _iHeight / 2f - 430f, 1420f, 860f); 

@@ -420,8 +420,8 @@ public class CGUIExercice6 : MonoBehaviour
 							{									
 								//registrer question & answer
 								_guiManager.RegisterQuestion(6,1,ref _strQuestion1);
-								string s = ((int)_fDegrees).ToString()+"|"+_strAnswer1;
-								_guiManager.RegisterAnswer(6,1,ref s);
+								string strAnswer = ((int)_fDegrees).ToString()+"|"+_strAnswer1;
+								_guiManager.RegisterAnswer(6,1,ref strAnswer);
 								
 								//reset
 								_iMenuLevel = 1;
@@ -465,8 +465,8 @@ public class CGUIExercice6 : MonoBehaviour
 							{									
 								//registrer question & answer
 								_guiManager.RegisterQuestion(6,2,ref _strQuestion2);
-								string s = ((int)_fDegrees).ToString()+"|"+_strAnswer2;
-								_guiManager.RegisterAnswer(6,2,ref s);
+								string strAnswer = ((int)_fDegrees).ToString()+"|"+_strAnswer2;
+								_guiManager.RegisterAnswer(6,2,ref strAnswer);
 								
 								//load next level
 								_gameManager.LoadLevel("Conclusion");

@@ -141,17 +141,17 @@ public class CGUIManager : MonoBehaviour
 	{
 		_TextCapture.RegisterQuestion(a_iExercise-1,a_iQuestion-1,ref a_rstrQuestion);
 	}
-	public void RegisterAnswer (int a_iExercise, int a_iAnswer, ref string a_rstrAnswer)
+	public void RegisterAnswer (int a_iExercise, int a_iQuestion, ref string a_rstrAnswer)
 	{
-		_TextCapture.RegisterAnswer(a_iExercise-1,a_iAnswer-1,ref a_rstrAnswer);
+		_TextCapture.RegisterAnswer(a_iExercise-1,a_iQuestion-1,ref a_rstrAnswer);
 	}
 	public string GetQuestion (int a_iExercise, int a_iQuestion)
 	{
 		return (_TextCapture.GetQuestion(a_iExercise-1,a_iQuestion-1));
 	}
-	public string GetAnswer(int a_iExercise, int a_iAnswer, int a_iTrial)
+	public string GetAnswer(int a_iExercise, int a_iQuestion, int a_iTrial)
 	{
-		return (_TextCapture.GetAnswer(a_iExercise-1,a_iAnswer-1,a_iTrial-1));
+		return (_TextCapture.GetAnswer(a_iExercise-1,a_iQuestion-1,a_iTrial-1));
 	}
 	
 	public void SaveAllAnswers()

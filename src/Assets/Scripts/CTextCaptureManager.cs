@@ -59,9 +59,9 @@ public class CTextCaptureManager
         return _strQuestions[a_iExercise,a_iQuestion];
     }
 
-    public string GetAnswer(int a_iExercise,int a_iAnswer, int a_iTrial)
+    public string GetAnswer(int a_iExercise,int a_iQuestion, int a_iTrial)
     {
-        return _strAnswers[a_iExercise,a_iAnswer,a_iTrial];
+        return _strAnswers[a_iExercise,a_iQuestion,a_iTrial];
     }
 
     public int GetNumberOfAnswers( int a_iExercise, int a_iQuestion)
@@ -127,9 +127,9 @@ public class CTextCaptureManager
                 arrayCounter++;
             }
         }
-        for (int regroup = 0; regroup < arrayCounter; regroup++)
+        for (int answer = 0; answer < arrayCounter; answer++)
         {
-            Debug.Log("Question "+regroup+"  "+arrayOfAnswers[regroup]);
+            Debug.Log("Question "+answer+"  "+arrayOfAnswers[answer]);
         }
 
         _gameManager.SendToServer(arrayOfAnswers);
