@@ -79,8 +79,7 @@ public class CBleacherRow : MonoBehaviour
 			if (_fDegrees == 0)
 			{
 				//	Pseudo stabilizer to instantly bring it to the base 0 (zero) (rendering)
-				Vector3 v3Position = new Vector3(transform.position.x, 0, transform.position.z);
-				transform.position = v3Position;
+				transform.position = new Vector3(transform.position.x, 0, transform.position.z);
 			}
 			return ;
 		}
@@ -102,7 +101,6 @@ public class CBleacherRow : MonoBehaviour
 			newHeight = maxHeight;
 
 		//	apply height to row position
-		Vector3 position = new Vector3(transform.position.x, newHeight, transform.position.z);
-		transform.position = position;
+		transform.position = new Vector3(transform.position.x, newHeight, transform.position.z);
 	}
 }

@@ -93,8 +93,7 @@ public class CTextCaptureManager
                         _strAnswers[exercise, question, answerTrial] == "empty" ||
                         _strAnswers[exercise, question, answerTrial] == "<i>Entrer ici la justification</i>")
                         continue;
-                    string strToAdd = "        Réponse " + answerTrial +" : " + _strAnswers[exercise,question,answerTrial] + "\n";
-                    _strAllAnswers += strToAdd;
+                    _strAllAnswers += "        Réponse " + answerTrial +" : " + _strAnswers[exercise,question,answerTrial] + "\n";
                 }
                 _strAllAnswers += "\n\n";
             }
