@@ -31,7 +31,9 @@ public class JobTests
 		game.Do("click button_continuer");
 		Assert.True(GameObject.Find("Exercice1").GetComponent<AudioSource>().isPlaying);
 		Assert.Contains("laissez moi passer", game.Screen());
-		game.Do("click button_continuer", "click Entrer ici la réponse");
+		game.Do("click button_continuer");
+		Assert.Contains("Mais d’après vous quel est mon problème ?", game.Screen());
+		game.Do("click Entrer ici la réponse");
 		Assert.Contains("no control", game.Do("click button_valider"));
 		game.Do("type Il est trop petit", "click button_effacer");
 		Assert.Contains("\"<i>Entrer ici la réponse</i>\"", game.Screen());
@@ -160,7 +162,9 @@ public class JobTests
 		Assert.DoesNotContain(strScreenshot, game.Screen());
 		game.Do("click Camera");
 		Assert.Contains(strScreenshot, game.Screen());
-		game.Do("click 1545 1040", "type 65", "click button_valider", "click 1545 1030", "type " + a_strSeatsJustification, "click button_valider");
+		game.Do("click 1545 1040", "type 65", "click button_valider");
+		Assert.Contains("\"<i>" + Hint + "</i>\"", game.Screen());
+		game.Do("click 1545 1030", "type " + a_strSeatsJustification, "click button_valider");
 		Assert.Contains("BRAVO !", game.Screen());
 		game.Do("click button_continuer", "click 1545 1040", "type 11", "click button_valider", "click 1545 1030", "type 11 : 1 = 11", "click button_valider");
 		Assert.Contains("BRAVO !", game.Screen());

@@ -76,14 +76,21 @@ public class RuleTests
 		CGame game = new CGame("Exercice6");
 		game.Do("click button_continuer", "click 1820 165");
 		string strStraight = game.Do("scene");
+		// the slider's bottom click is 0.2°: the rows all but touch the ground
 		game.Do("click 1820 464");
 		string strGround = game.Do("scene");
 		game.Do("click 1820 215", "click 1820 165");
 		string strInSteps = game.Do("scene");
+		// under the cap too: 50° straight, then 25° and 50°
+		game.Do("click 1820 464", "click 1820 215");
+		string strStraightUnderCap = game.Do("scene");
+		game.Do("click 1820 464", "click 1820 340", "click 1820 215");
+		string strInStepsUnderCap = game.Do("scene");
 		for (int iRow = 1; iRow <= 5; iRow++)
 		{
-			Assert.Equal(0, JobTests.RowHeight(strGround, iRow));
+			Assert.Equal(0, JobTests.RowHeight(strGround, iRow), 0.2);
 			Assert.Equal(JobTests.RowHeight(strStraight, iRow), JobTests.RowHeight(strInSteps, iRow));
+			Assert.Equal(JobTests.RowHeight(strStraightUnderCap, iRow), JobTests.RowHeight(strInStepsUnderCap, iRow), 0.01);
 			Assert.Equal(iRow * JobTests.RowHeight(strStraight, 1), JobTests.RowHeight(strStraight, iRow), 0.01);
 		}
 	}

@@ -86,7 +86,7 @@ public class CBleacherRow : MonoBehaviour
 
 		float deltaHeight;
 
-		deltaHeight = m_fFactor * m_iRow * m_fSeatDepth * Mathf.Tan(deltaDegrees * Mathf.PI / 180.0f);
+		deltaHeight = m_fFactor * m_iRow * m_fSeatDepth * Mathf.Tan(_fDegrees * Mathf.PI / 180.0f) - transform.position.y;
 
 		float newHeight = transform.position.y + deltaHeight;
 

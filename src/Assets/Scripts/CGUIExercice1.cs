@@ -189,7 +189,7 @@ public class CGUIExercice1 : MonoBehaviour
           GUI.Label(_rHelpers[16], m_txt2CharacterSad, "flat");
         }
 
-      if (_iMenuLevel == 0)
+      if (_iMenuLevel == 0 || _iMenuLevel == 1)
       {
         GUI.Label(_rHelpers[16], m_txt2CharacterSad, "flat");
 

@@ -347,6 +347,7 @@ public class CGUIExercice4 : MonoBehaviour {
 										_bShowQuestion2 = true;
 										_bShowConstructionRulesButton = true;
 										_bShowConstructionRules = true;
+										m_txt2Character = m_txt2CharacterQuestion;
 										
 										_bGotAnswered = false;
 										_bGotExplained = false;

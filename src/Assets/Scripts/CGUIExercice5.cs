@@ -439,7 +439,7 @@ public class CGUIExercice5 : MonoBehaviour
                             {
                                 _bGotAnswered = true;
                                 _guiManager.ResetFocus();
-                                _strAnswer = string.Empty;
+                                _strAnswer = _strAnswerNonEdited;
                             }
                         }
                     }
@@ -472,6 +472,7 @@ public class CGUIExercice5 : MonoBehaviour
                             _bGotAnswered       = false;
                             _bGotExplained      = false;
                             _strAnswer          = _strAnswerNonEdited;
+                            m_txt2Character     = m_txt2CharacterQuestion;
                             _bShowSecurityRules = false;
                             _iSelectedScreenshot= 1;
                             _iMenuLevel         = 1;
@@ -538,6 +539,7 @@ public class CGUIExercice5 : MonoBehaviour
                             _bGotAnswered   = false;
                             _bGotExplained  = false;
                             _strAnswer      = string.Empty;
+                            m_txt2Character = m_txt2CharacterQuestion;
                             _iMenuLevel     = 2;
                         }
                     }
